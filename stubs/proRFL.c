@@ -48,6 +48,13 @@ static int coidof(const BYTE *f)
     return f[30] << 24 | f[31] << 16 | f[32] << 8 | f[33];
 }
 
+/* Reads a card for the guest parsers: 3 when dlscoid is not the card's hotel identity code. */
+static int guest(int dlscoid, const BYTE *s, BYTE *f)
+{
+    unhex(s, f);
+    return coidof(f) != dlscoid ? 3 : 0;
+}
+
 static void put(int i, const void *s, int n)
 {
     if (s)
@@ -143,8 +150,7 @@ int GetCardTypeByCardDataStr(BYTE *carddata, BYTE *cardtype)
 int GetGuestLockNoByCardDataStr(int dlscoid, BYTE *carddata, BYTE *lockno)
 {
     BYTE f[FRAME];
-    unhex(carddata, f);
-    if (coidof(f) != dlscoid)
+    if (guest(dlscoid, carddata, f))
         return 3;
     sprintf((char *)lockno, "%d", f[1]);
     return 0;
@@ -153,8 +159,7 @@ int GetGuestLockNoByCardDataStr(int dlscoid, BYTE *carddata, BYTE *lockno)
 int GetGuestETimeByCardDataStr(int dlscoid, BYTE *carddata, BYTE *ETime)
 {
     BYTE f[FRAME];
-    unhex(carddata, f);
-    if (coidof(f) != dlscoid)
+    if (guest(dlscoid, carddata, f))
         return 3;
     memcpy(ETime, f + 11, 8);
     ETime[8] = 0;
