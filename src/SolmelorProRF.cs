@@ -292,6 +292,6 @@ namespace OtelDoorLock
         //EDate,客人结束日期：8个字节，格式：年月日，例如： 20041026
         //STime,开始时间：4个字节，格式：小时分钟，例如：1808
         [DllImport("proRFL.dll")]
-        public static extern int FloorCard(byte flagusb, int dlscoid, byte cardno, byte dai, byte llock, byte pdoors, byte Weekmask, char[] BDate, char[] STime, char[] EDate, char[] RoomNo, byte[] cardhexstr);
+        public static extern int FloorCard(byte flagusb, int dlscoid, byte cardno, byte dai, byte llock, byte pdoors, byte Weekmask, char[] BDate, char[] EDate, char[] STime, char[] RoomNo, byte[] cardhexstr);
     }
 }

@@ -218,7 +218,7 @@ int BuildingCard(BYTE flagusb, int dlscoid, BYTE cardno, BYTE dai, BYTE llock, B
     return make(flagusb, dlscoid, cardno, dai, 10, llock, pdoors, BDate, EDate, RoomNo, STime, Weekmask, NULL, 0, cardhexstr);
 }
 
-int FloorCard(BYTE flagusb, int dlscoid, BYTE cardno, BYTE dai, BYTE llock, BYTE pdoors, BYTE Weekmask, const char *BDate, const char *STime, const char *EDate, const char *RoomNo, BYTE *cardhexstr)
+int FloorCard(BYTE flagusb, int dlscoid, BYTE cardno, BYTE dai, BYTE llock, BYTE pdoors, BYTE Weekmask, const char *BDate, const char *EDate, const char *STime, const char *RoomNo, BYTE *cardhexstr)
 {
     return make(flagusb, dlscoid, cardno, dai, 11, llock, pdoors, BDate, EDate, RoomNo, STime, Weekmask, NULL, 0, cardhexstr);
 }

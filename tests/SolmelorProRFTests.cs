@@ -201,7 +201,8 @@ namespace OtelDoorLock
         [Fact]
         public void FloorCardWritesAFloorCard()
         {
-            AssertWritten(card => SolmelorProRF.FloorCard(Usb, Dls, 1, 0, 3, 0x4F, 0x0F, Begin, Time, End, Room, card), "11", Begin, Time, End, Room);
+            // Named, so each reaches its place in the native order BDate, EDate, STime.
+            AssertWritten(card => SolmelorProRF.FloorCard(Usb, Dls, 1, 0, 3, 0x4F, 0x0F, BDate: Begin, STime: Time, EDate: End, RoomNo: Room, cardhexstr: card), "11", Begin, Time, End, Room);
         }
     }
 }
